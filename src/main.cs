@@ -1,0 +1,24 @@
+using System;
+using MagicCube5D;
+
+namespace MagicCube5D
+{
+    class main
+    {
+        /// <summary>
+        /// Windows Forms and its common file dialogs require a single-threaded apartment.
+        /// </summary>
+        [STAThread]
+        static int Main(string[] args)
+        {
+            System.Windows.Forms.Application.EnableVisualStyles();
+            System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
+            MagicCube5D.CubeFrame frame = new MagicCube5D.CubeFrame();
+
+            frame.Run();
+
+            return 0;
+
+        }
+    }
+}
