@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Windows.Forms;
 
 namespace MagicCube5D
 {
@@ -114,6 +115,41 @@ namespace MagicCube5D
                     count = 0;
                 }
             }
+        }
+
+        string fileName = "";
+
+        string Ask(FileDialog dialog)
+        {
+            return DialogResult.OK == dialog.ShowDialog() ? fileName = dialog.FileName : "";
+        }
+
+        string GetSaveFileName(bool saveas)
+        {
+            return saveas || "" == fileName ? Ask(new SaveFileDialog()) : fileName;
+        }
+
+        string GetLoadFileName()
+        {
+            return Ask(new OpenFileDialog());
+        }
+
+        void ReadTwists(StreamReader sr, List<STwist> twists, int count)
+        {
+            twists.Clear();
+            string line;
+            while (twists.Count != count && null != (line = sr.ReadLine()))
+                foreach (string text in line.Split('\t'))
+                    twists.Add(ReadTwist(text));
+        }
+
+        public static STwist ReadTwist(string text)
+        {
+            return new STwist {
+                Face = 'v' == text[0] ? -1 : Convert.ToInt32(text.Substring(0, 1)),
+                Axis1 = Convert.ToInt32(text.Substring(1, 1)),
+                Axis2 = Convert.ToInt32(text.Substring(2, 1)),
+                SliceMask = text.Length > 3 ? Convert.ToInt32(text.Split(':')[1]) : 1 };
         }
     }
 }
