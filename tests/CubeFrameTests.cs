@@ -1,19 +1,32 @@
-using System.Linq;
+using System.IO;
 using System.Windows.Forms;
 using MagicCube5D;
 using NUnit.Framework;
 
-[TestFixture]
 public class CubeFrameTests
 {
-    internal static CubeFrame Typed(params string[] texts)
+    static CubeFrame Type(CubeFrame frame, params string[] texts)
     {
-        CubeFrame frame = new CubeFrame();
         foreach (string text in texts)
         {
             frame.input.Text = text;
             frame.InputKeyDown(null, new KeyEventArgs(Keys.Enter));
         }
+        return frame;
+    }
+
+    static CubeFrame Click(CubeFrame frame, int menu, int item, string answer = null)
+    {
+        Timer timer = new Timer { Enabled = answer != null };
+        timer.Tick += delegate
+        {
+            timer.Stop();
+            Form dialog = Application.OpenForms[Application.OpenForms.Count - 1];
+            dialog.ActiveControl.Text = answer;
+            dialog.AcceptButton.PerformClick();
+        };
+        frame.Menu.MenuItems[menu].MenuItems[item].PerformClick();
+        timer.Stop();
         return frame;
     }
 
@@ -28,21 +41,27 @@ public class CubeFrameTests
     [Test]
     public void TypedTwistsTurnSlicesAndBadOnesAreRefused()
     {
-        CubeFrame solved = new CubeFrame(), frame = Typed("012");
-        Assert.AreEqual(new int[] { 7, 1, 1 }, frame.state[1].Take(3));
-        Assert.AreEqual(solved.state[5], frame.state[5]);
-        for (int c = 0; c < 10; c++)
-            Assert.AreEqual(81, frame.state.Sum(face => face.Count(x => x == c)));
-        Assert.AreEqual(solved.state, Typed("012", "012", "012", "012").state);
-        Assert.AreEqual(Typed("512").state, Typed("012:4").state);
-        Assert.AreEqual(Typed("012:7").state, (frame = Typed("v12")).state);
-        Assert.AreEqual(solved.state[1], frame.state[2]);
-        foreach (string text in new string[] { "003", "0x" })
-        {
-            frame = Typed(text);
-            Assert.AreEqual(solved.state, frame.state);
-            Assert.AreEqual(0, frame.twists.Count);
-            Assert.AreEqual(text.Length, frame.input.SelectionLength);
-        }
+        CubeFrame solved = new CubeFrame(), frame = Type(new CubeFrame(), "012:6");
+        Assert.AreEqual(new int[] { 1, 7, 7 }, frame.state[1].GetRange(0, 3));
+        Assert.AreEqual(solved.state, Type(frame, "512:3", "512:3", "512:3", "003", "022", "0x").state);
+        Assert.AreEqual(4, frame.twists.Count);
+        Assert.AreEqual("0x", frame.input.SelectedText);
+        Assert.AreEqual(solved.state[1], Type(new CubeFrame(), "v12").state[2]);
+    }
+
+    [Test]
+    public void FileMenuWritesAndRestoresTheLog()
+    {
+        string path = Path.GetTempPath() + Path.GetRandomFileName();
+        CubeFrame frame = Click(Type(new CubeFrame(), "012", "123:3"), 0, 2, path), opened = Click(new CubeFrame(), 0, 0, path);
+        Assert.AreEqual("MagicCube5D\tVersion1\t2\n" + string.Join("\n", frame.state.ConvertAll(string.Concat)) + "\n012\t123:3\n",
+            File.ReadAllText(path));
+        Assert.AreEqual(frame.state, opened.state);
+        Assert.AreEqual(frame.twists, opened.twists);
+        Click(Type(opened, "v12"), 0, 1, path + "x");
+        Assert.AreEqual("MagicCube5D\tVersion1\t3", File.ReadAllLines(path)[0]);
+        File.WriteAllText(path, "hello");
+        Assert.AreEqual(new CubeFrame().state, Click(new CubeFrame(), 0, 0, path).state);
+        File.Delete(path);
     }
 }
