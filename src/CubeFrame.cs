@@ -13,6 +13,7 @@ namespace MagicCube5D
         public List<STwist> twists = new List<STwist>();
         List<SMacro> macros = new List<SMacro>();
         CLoader loader = new CLoader();
+        int macroStart = -1;
         public TextBox input = new TextBox();
         static Brush[] colors = "Red Orange Yellow Lime Blue Magenta White Cyan Brown Black".Split()
             .Select(name => new SolidBrush(Color.FromName(name))).ToArray();
@@ -29,7 +30,17 @@ namespace MagicCube5D
             Menu = new MainMenu(new MenuItem[] { new MenuItem("&File", new MenuItem[] {
                 new MenuItem("&Open", delegate { loader.Load(state, twists); Invalidate(); }),
                 new MenuItem("&Save", delegate { loader.Save(state, twists, false); }),
-                new MenuItem("Save &As", delegate { loader.Save(state, twists, true); }) }) });
+                new MenuItem("Save &As", delegate { loader.Save(state, twists, true); }) }),
+                new MenuItem("&Macros", new MenuItem[] {
+                new MenuItem("&Start Macro", delegate { macroStart = twists.Count; }),
+                new MenuItem("&End Macro", delegate
+                {
+                    if (macroStart < 0)
+                        return;
+                    macros.Add(new SMacro { Name = "Macro" + (macros.Count + 1), Twists = twists.Skip(macroStart).ToList() });
+                    macroStart = -1;
+                    loader.SaveMacros(macros);
+                }) }) });
         }
 
         public void Run()

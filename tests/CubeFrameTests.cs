@@ -64,4 +64,13 @@ public class CubeFrameTests
         Assert.AreEqual(new CubeFrame().state, Click(new CubeFrame(), 0, 0, path).state);
         File.Delete(path);
     }
+
+    [Test]
+    public void EndMacroSavesTheTwistsSinceStartMacro()
+    {
+        Directory.SetCurrentDirectory(Path.GetTempPath());
+        CubeFrame frame = Click(Type(new CubeFrame(), "123"), 1, 1);
+        Click(Type(Click(frame, 1, 0), "012", "v34"), 1, 1);
+        Assert.AreEqual(new string[] { "Macro\tMacro1\t2", "012\tv34" }, File.ReadAllLines("MagicCube5D.macros"));
+    }
 }
