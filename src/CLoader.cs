@@ -36,7 +36,7 @@ namespace MagicCube5D
             if (!File.Exists(fileName))
                 return false;
 
-            StreamReader sr = new StreamReader(fileName);
+            StringReader sr = new StringReader(File.ReadAllText(fileName));
             string line = sr.ReadLine();
             IEnumerator parts = line.Split(new char[] { '\t' }).GetEnumerator();
 
@@ -57,7 +57,7 @@ namespace MagicCube5D
             parts.MoveNext();
             Convert.ToInt32((string)parts.Current);
 
-            state.Clear();
+            List<List<int>> rows = new List<List<int>>();
             // Exactly ten state rows follow the header, so Save must have written ten.
             for (int i = 0; i < 10; i++)
             {
@@ -65,11 +65,13 @@ namespace MagicCube5D
                 List<int> row = new List<int>(line.Length);
                 for (int j = 0; j < line.Length; j++)
                     row.Add(Convert.ToInt32(line.Substring(j, 1)));
-                state.Add(row);
+                rows.Add(row);
             }
 
             ReadTwists(sr, twists, -1);
             sr.Close();
+            state.Clear();
+            state.AddRange(rows);
             return true;
         }
 
@@ -134,13 +136,15 @@ namespace MagicCube5D
             return Ask(new OpenFileDialog());
         }
 
-        void ReadTwists(StreamReader sr, List<STwist> twists, int count)
+        void ReadTwists(TextReader sr, List<STwist> twists, int count)
         {
-            twists.Clear();
+            List<STwist> read = new List<STwist>();
             string line;
-            while (twists.Count != count && null != (line = sr.ReadLine()))
+            while (null != (line = sr.ReadLine()))
                 foreach (string text in line.Split('\t'))
-                    twists.Add(ReadTwist(text));
+                    read.Add(ReadTwist(text));
+            twists.Clear();
+            twists.AddRange(read);
         }
 
         public static STwist ReadTwist(string text)

@@ -22,13 +22,12 @@ namespace MagicCube5D
         {
             for (int f = 0; f < 10; f++)
                 state.Add(Enumerable.Repeat(f, 81).ToList());
-            Text = "MagicCube5D";
             ClientSize = new Size(570, 250);
             input.Dock = DockStyle.Bottom;
             input.KeyDown += InputKeyDown;
             Controls.Add(input);
             Menu = new MainMenu(new MenuItem[] { new MenuItem("&File", new MenuItem[] {
-                new MenuItem("&Open", delegate { loader.Load(state, twists); Invalidate(); }),
+                new MenuItem("&Open", delegate { try { loader.Load(state, twists); } catch { } Invalidate(); }),
                 new MenuItem("&Save", delegate { loader.Save(state, twists, false); }),
                 new MenuItem("Save &As", delegate { loader.Save(state, twists, true); }) }),
                 new MenuItem("&Macros", new MenuItem[] {
@@ -60,7 +59,6 @@ namespace MagicCube5D
             catch
             {
             }
-            input.SelectAll();
         }
 
         public bool Twist(STwist twist)

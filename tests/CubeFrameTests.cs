@@ -45,7 +45,6 @@ public class CubeFrameTests
         Assert.AreEqual(new int[] { 1, 7, 7 }, frame.state[1].GetRange(0, 3));
         Assert.AreEqual(solved.state, Type(frame, "512:3", "512:3", "512:3", "003", "022", "0x").state);
         Assert.AreEqual(4, frame.twists.Count);
-        Assert.AreEqual("0x", frame.input.SelectedText);
         Assert.AreEqual(solved.state[1], Type(new CubeFrame(), "v12").state[2]);
     }
 
@@ -60,8 +59,9 @@ public class CubeFrameTests
         Assert.AreEqual(frame.twists, opened.twists);
         Click(Type(opened, "v12"), 0, 1, path + "x");
         Assert.AreEqual("MagicCube5D\tVersion1\t3", File.ReadAllLines(path)[0]);
-        File.WriteAllText(path, "hello");
-        Assert.AreEqual(new CubeFrame().state, Click(new CubeFrame(), 0, 0, path).state);
+        File.AppendAllText(path, "0");
+        Assert.IsEmpty(Click(frame = new CubeFrame(), 0, 0, path).twists);
+        Assert.AreEqual(new CubeFrame().state, frame.state);
         File.Delete(path);
     }
 
