@@ -1,5 +1,4 @@
 using System;
-using MagicCube5D;
 
 namespace MagicCube5D
 {
@@ -13,7 +12,7 @@ namespace MagicCube5D
         {
             System.Windows.Forms.Application.EnableVisualStyles();
             System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
-            MagicCube5D.CubeFrame frame = new MagicCube5D.CubeFrame();
+            CubeFrame frame = new CubeFrame();
 
             frame.Run();
 
