@@ -15,7 +15,7 @@ namespace MagicCube5D
                 return;
 
             StreamWriter sw = File.CreateText(fileName);
-            string header = "MagicCube5D\t" + "Version1" + "\t" + Convert.ToString(twists.Count);
+            string header = "MagicCube5D\tVersion1\t" + Convert.ToString(twists.Count);
             sw.WriteLine(header);
             for (int i = 0; i < state.Count; i++)
             {
